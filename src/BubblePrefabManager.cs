@@ -538,6 +538,10 @@ public partial class BubblePrefabManager : MonoBehaviour {
 		return prefab;
 	}
 
+	string GetBubbleNameWithID(int id, int arg){
+		return GetBubbleWithID(id, ref arg).name;
+	}
+
 	int GetRandomNormalBubble(){
 		int r = -1;
 		if (GlobalData.GetCurrentLevel() >= 211) {

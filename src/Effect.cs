@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
 
@@ -619,6 +618,7 @@ public class Effect : MonoBehaviour
 
     public void CreateCrystal()
     {
+        tmp = Instantiate(Crystal, Crystal.transform.position, Quaternion.identity);
     }
 
     #region CombineFire

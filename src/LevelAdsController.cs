@@ -52,6 +52,7 @@ public class LevelAdsController : MonoBehaviour {
 	}
 
 	public void SetEnableLevelAdsBtn(bool enable) {
+		levelAdsBtn.SetActive (enable);
 	}
 
 	public void HandleDownloadBtn() {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameplayController : MonoBehaviour {
+
+	public BubbleBoard _bubbleBoard;
+}
