@@ -21,7 +21,7 @@ namespace UnityEngine
 		}
 
 		static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
-		static readonly List<GameObject> objects = new List<GameObject>();
+		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		static int frameCount, pendingScene = -1;
