@@ -58,7 +58,7 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			Time.time = (float)clock;
 			foreach (MonoBehaviour script in Running())
-				if (!script.started && !script.gameObject.destroyed)
+				if (!script.started)
 				{
 					script.started = true;
 					Send(script, "Start");
