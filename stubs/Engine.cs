@@ -45,7 +45,7 @@ namespace UnityEngine
 			frameCount = 0;
 			pendingScene = -1;
 			clock = 0;
-			Time.time = Time.deltaTime = 0;
+			Time.deltaTime = 0;
 			activeScene = default(Scene);
 			Application.platform = Application.thisMachine;
 		}
@@ -56,7 +56,6 @@ namespace UnityEngine
 			frameCount++;
 			clock += deltaTime;
 			Time.deltaTime = deltaTime;
-			Time.time = (float)clock;
 			foreach (MonoBehaviour script in Running())
 				if (!script.started)
 				{
