@@ -254,13 +254,14 @@ public partial class BubblePrefabManager : MonoBehaviour {
 
 	void Awake(){
 		// The last instance to wake replaces any earlier one. Unlike AudioClipManager, this one is
-		// cleared on destroy.
+		// cleared when the current instance is destroyed.
 		_instance = this;
 		colorWarp = Random.Range(0, 10);
 	}
 
 	void OnDestroy(){
-		_instance = null;
+		if(_instance == this)
+			_instance = null;
 	}
 
 	/// <summary>

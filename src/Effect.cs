@@ -736,6 +736,7 @@ public class Effect : MonoBehaviour
                     }
                     newPrefab.transform.parent = m_transform.parent;
                     newPrefab.transform.localPosition = pos;
+                    newPrefab.transform.eulerAngles = new Vector3(0,0,0);
                     var anim = newPrefab.GetComponent<Animator>();
                     anim.enabled = true;
                     if (type == 0)
@@ -775,6 +776,7 @@ public class Effect : MonoBehaviour
                     }
                     newPrefab.transform.parent = m_transform.parent;
                     newPrefab.transform.localPosition = pos;
+                    newPrefab.transform.eulerAngles = new Vector3(0,0,0);
 
                     var anim = newPrefab.GetComponent<Animator>();
                     anim.enabled = true;

@@ -64,10 +64,14 @@ public class LevelAdsController : MonoBehaviour {
 
 	IEnumerator LoadIcon(string URL)
 	{
-		// Keeps the URL only when its last dot is four characters from the end, as in "x/ad.png"
-		// (dot at 4, length 8); otherwise null is used.
+		// Downloads the URL only when its last dot is four characters from the end, as in "x/ad.png"
+		// (dot at 4, length 8); otherwise it is logged and the loading hides.
 		if(URL.LastIndexOf('.') != URL.Length - 4)
-			URL = null;
+		{
+			Debug.Log("Not an image URL: " + URL);
+			loading.SetActive (false);
+			yield break;
+		}
 		WWW imgurl = new WWW(URL);
 
 		yield return imgurl;
@@ -85,6 +89,8 @@ public class LevelAdsController : MonoBehaviour {
 		else
 		{
 		    Debug.Log(imgurl.error);
+		    imgurl.Dispose();
+		    loading.SetActive (false);
 		}
 	}
 

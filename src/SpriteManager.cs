@@ -17,7 +17,8 @@ public class SpriteManager : MonoBehaviour {
 	}
 
 	void OnDestroy(){
-		_instance = null;
+		if ( _instance == this )
+			_instance = null;
 	}
 	
 	Sprite GetSpriteWithID(int id, int arg){

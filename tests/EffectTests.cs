@@ -112,6 +112,8 @@ public class EffectTests : EngineTest
 	public void WaterSweepPlaysByTypeAndNoRowsMakeNone()
 	{
 		Transform sweeper = new GameObject("Sweeper").transform;
+		effect.StartCoroutine(effect.ActiveFireCombineEffect(sweeper, 0, 1, 2, 2));
+		Frames(30);
 		effect.StartCoroutine(effect.ActiveWaterCombineEffect(sweeper, 1, 0, 2, 2));
 		effect.StartCoroutine(effect.ActiveWaterCombineEffect(sweeper, 0, 1, 2, 2, 1));
 		effect.StartCoroutine(effect.ActiveWaterCombineEffect(sweeper, 0, 3, 2, 1));
@@ -119,6 +121,7 @@ public class EffectTests : EngineTest
 		Assert.Equal(2, Count("WaterActive"));
 		Assert.Equal(2, Count("WaterExplore"));
 		Assert.Equal(4, Shown("fx").Length);
+		Assert.All(Shown("fx"), fx => Assert.Equal(0, fx.transform.eulerAngles.z));
 	}
 
 	[Fact]

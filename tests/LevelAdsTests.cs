@@ -97,8 +97,8 @@ public class LevelAdsTests : EngineTest
 		OpenHome("https://localhost/ad", WritePng().Replace(".png", ".jpeg"));
 		ads.PopupLevelAds();
 		WaitForDownload();
-		Assert.Equal(1, Count("Value cannot be null"));
-		Assert.True(ads.loading.activeSelf);
+		Assert.Equal(1, Count("Not an image URL: "));
+		Assert.False(ads.loading.activeSelf);
 		Assert.Null(ads.imageAds.sprite);
 	}
 }

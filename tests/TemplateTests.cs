@@ -118,6 +118,22 @@ public class TemplateTests : EngineTest
 	}
 
 	[Fact]
+	public void AManagerThatWakesBeforeTheOldOneIsDestroyedStays()
+	{
+		Add<SpriteManager>("SpriteManager");
+		BubblePrefabManager newer = Add<BubblePrefabManager>("BubblePrefabManager");
+		newer.TutorialList = manager.TutorialList;
+		SpriteManager sprites = Add<SpriteManager>("SpriteManager");
+		sprites.BubbleSprites = new Sprite[5];
+		sprites.BubbleSprites[1] = new Sprite();
+		UnityEngine.Object.DontDestroyOnLoad(newer);
+		UnityEngine.Object.DontDestroyOnLoad(sprites);
+		Open("Reloaded", () => { });
+		Assert.Equal(1, BubblePrefabManager.GetIndexOf("tutorial_1_3_1"));
+		Assert.Same(sprites.BubbleSprites[1], SpriteManager.GetSprite(1, 0));
+	}
+
+	[Fact]
 	public void NothingWithoutAManager()
 	{
 		Add<SpriteManager>("SpriteManager");
