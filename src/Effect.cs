@@ -607,8 +607,7 @@ public class Effect : MonoBehaviour
     public SkeletonAnimation BirdFlying()
     {
         tmp = Instantiate(BirdPrefab, BirdPrefab.transform.position, Quaternion.identity);
-        SkeletonAnimation a = tmp.GetComponent<SkeletonAnimation>();
-        return a;
+        return tmp.GetComponent<SkeletonAnimation>();
     }
 
     public void BurstDragon(Vector3 Pos)
