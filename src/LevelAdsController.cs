@@ -32,7 +32,7 @@ public class LevelAdsController : MonoBehaviour {
 	public void PopupLevelAds() {
 		if (imageAds != null) {
 			LevelAdsController.isPopupLevelAds = true;
-			this.levelAds.SetActive (true);
+			levelAds.SetActive (true);
 			loading.SetActive (true);
 			// The sprite is kept after the first download, so later pop-ups reuse it without
 			// another request.

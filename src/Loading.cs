@@ -16,7 +16,7 @@ public class Loading : MonoBehaviour {
     }
 
     IEnumerator Loadings () {
-        float time = 0; ;
+        float time = 0;
         while (true) {
             // Dividing by 3 makes the gauge fill in about three seconds, whatever the frame rate.
             time += Time.deltaTime / 3;

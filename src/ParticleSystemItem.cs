@@ -9,6 +9,6 @@ public class ParticleSystemItem : MonoBehaviour {
 	/// lower order.
 	/// </summary>
 	void Start(){
-		base.gameObject.GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = sortingOrder;
+		gameObject.GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = sortingOrder;
 	}
 }
